@@ -1,0 +1,8 @@
+namespace DradaRa.SiteManagement
+{
+    public static class Token
+    {
+        public static string token;
+        public static string email;
+    }
+}

@@ -1,0 +1,8 @@
+namespace TALLEVIO.Models.UserNs
+{
+    public class Notification
+    {
+        public string Message { get; set; }
+        public string Time { get; set; }
+    }
+}
