@@ -21,7 +21,7 @@ namespace DradaRa.SiteManagement
             List<Notification> result = new List<Notification>();
             try
             {
-                result= JsonConvert.DeserializeObject<List<Notification>>(client.GetAsync("https://mobile.homecloud.example/notification/GetAll").Result.Content.ReadAsStringAsync().Result);
+                result= JsonConvert.DeserializeObject<List<Notification>>(client.GetAsync(Address.server + "/notification/GetAll").Result.Content.ReadAsStringAsync().Result);
             }catch(Exception) { }
             return result;
         }
@@ -125,7 +125,7 @@ namespace DradaRa.SiteManagement
                 Email = Token.email,
                 Count = count
             }), Encoding.UTF8, "application/json");
-            HttpResponseMessage result = client.PostAsync("https://mobile.homecloud.example/device/RegisterDevices", content).Result;
+            HttpResponseMessage result = client.PostAsync(Address.server + "/device/RegisterDevices", content).Result;
             try
             {
                  return JsonConvert.DeserializeObject<List<string>>(result.Content.ReadAsStringAsync().Result);
@@ -141,7 +141,7 @@ namespace DradaRa.SiteManagement
             client.DefaultRequestHeaders.Add("Token", Token.token);
             client.DefaultRequestHeaders.Add("Email", Token.email);
             StringContent content = new StringContent(JsonConvert.SerializeObject(data));
-            string result = client.PostAsync("https://mobile.homecloud.example/device/FinalizeRegistration", content).Result.Content.ReadAsStringAsync().Result;
+            string result = client.PostAsync(Address.server + "/device/FinalizeRegistration", content).Result.Content.ReadAsStringAsync().Result;
             if(result.Contains("ERROR"))
             {
                 return false;

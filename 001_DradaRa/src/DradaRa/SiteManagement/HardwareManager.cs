@@ -16,7 +16,7 @@ namespace DradaRa.SiteManagement
                 new KeyValuePair<string, string>( "password", password ),
                 new KeyValuePair<string, string>( "hchwid", chipId )
             });
-            string res = httpClient.PostAsync("http://192.168.4.1", formPost).Result.Content.ReadAsStringAsync().Result;
+            string res = httpClient.PostAsync(Address.device, formPost).Result.Content.ReadAsStringAsync().Result;
             if(res.Contains("SSID") && res.Contains("password"))
             {
                 return true;
@@ -31,7 +31,7 @@ namespace DradaRa.SiteManagement
                 new KeyValuePair<string, string>( "ssid", ssid ),
                 new KeyValuePair<string, string>( "password", password )
             });
-            string res = httpClient.PostAsync("http://192.168.4.1", formPost).Result.Content.ReadAsStringAsync().Result;
+            string res = httpClient.PostAsync(Address.device, formPost).Result.Content.ReadAsStringAsync().Result;
             if (res.Contains("SSID") && res.Contains("password"))
             {
                 return true;
@@ -42,7 +42,7 @@ namespace DradaRa.SiteManagement
         {
             HttpClient client = new HttpClient();
             client.Timeout = TimeSpan.FromMilliseconds(2000);
-            string result = client.GetAsync("http://192.168.4.1").Result.Content.ReadAsStringAsync().Result;
+            string result = client.GetAsync(Address.device).Result.Content.ReadAsStringAsync().Result;
             return result;
 
         }

@@ -15,7 +15,7 @@ namespace DradaRa.SiteManagement
                 new KeyValuePair<string, string>( "Email", userEmail ),
                 new KeyValuePair<string, string>( "Password", password )
             });
-            string url = "https://mobile.homecloud.example/login";
+            string url = Address.server + "/login";
             string sessionId = client.PostAsync(url, formPost).Result.Content.ReadAsStringAsync().Result;
             if (!sessionId.Contains("ERROR") && sessionId.Length == 128)
             {
@@ -34,7 +34,7 @@ namespace DradaRa.SiteManagement
             {
                 HttpClient client = new HttpClient();
                 client.Timeout = TimeSpan.FromMilliseconds(2000);
-                string url = "http://mobile.homecloud.example";
+                string url = Address.server;
                 string response = client.GetAsync(url).Result.Content.ReadAsStringAsync().Result;
                 if (response != null)
                 {

@@ -11,7 +11,6 @@ using DradaRa.Droid;
 using System.Threading;
 using Android.Net.Wifi;
 using Android.Text.Format;
-using Android.Preferences;
 using Android.Net;
 using TALLEVIO.Database.Models.DeviceNs;
 using TALLEVIO.Models.UserNs;
@@ -300,19 +299,19 @@ namespace DradaRa.Droid.Resources.Activities
             int endDevicetype = page.IndexOf("\"", startDevicetype + 10);
             startDevicetype += 11;
             var devicetypestr = page.Substring(startDevicetype, endDevicetype - startDevicetype);
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Power.ToString())
+            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Power.ToString().ToUpper())
                 return DeviceType.Power;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Sensor.ToString())
+            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Sensor.ToString().ToUpper())
                 return DeviceType.Sensor;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.IR.ToString())
+            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.IR.ToString().ToUpper())
                 return DeviceType.IR;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.RFControl.ToString())
+            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.RFControl.ToString().ToUpper())
                 return DeviceType.RFControl;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Meteo.ToString())
+            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Meteo.ToString().ToUpper())
                 return DeviceType.Meteo;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Relay.ToString())
+            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Relay.ToString().ToUpper())
                 return DeviceType.Relay;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Message.ToString())
+            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Message.ToString().ToUpper())
                 return DeviceType.Message;
             return DeviceType.Unknown;
         }

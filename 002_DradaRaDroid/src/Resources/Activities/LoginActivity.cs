@@ -6,7 +6,6 @@ using Android.Views;
 using System;
 using System.Threading;
 using Microsoft.Azure.Mobile;
-using TALLEVIO.Database.Models.ApplicationNs;
 
 namespace DradaRa.Droid.Resources.Activities
 {

@@ -12,6 +12,14 @@ namespace TALLEVIO.Database.Models.DeviceNs
         JALTANEX_CAMERA = 7,
         JALTANEX_SWITCH = 8,
         JALTANEX_POWER_LO = 9,
-        JALTANEX_POWER_HI = 10
+        JALTANEX_POWER_HI = 10,
+        Power = 11,
+        Sensor = 12,
+        IR = 13,
+        RFControl = 14,
+        Meteo = 15,
+        Relay = 16,
+        Message = 17,
+        Unknown = 18
     }
 }
