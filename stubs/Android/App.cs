@@ -36,6 +36,8 @@ namespace Android.App
 
         protected virtual void OnCreate(Bundle savedInstanceState) { }
 
+        protected virtual void OnDestroy() { }
+
         internal void Launch()
         {
             OnCreate(null);
@@ -88,6 +90,7 @@ namespace Android.App
                 if (run != Host.Run) return;
                 Host.Activities.Remove(this);
             }
+            OnDestroy();
             Host.OnChange?.Invoke();
         }
 

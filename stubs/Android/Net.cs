@@ -23,12 +23,13 @@ namespace Android.Net
 
     public class ConnectivityManager
     {
+        // Off Wi-Fi the phone is on mobile data (ExtraInfo is then its APN), as the loopback servers stay reachable.
         public NetworkInfo ActiveNetworkInfo
         {
             get
             {
                 string ssid = Host.Wifi.ConnectionInfo.SSID;
-                return ssid == Wifi.WifiManager.UnknownSsid ? null : new NetworkInfo { ExtraInfo = ssid };
+                return new NetworkInfo { ExtraInfo = ssid == Wifi.WifiManager.UnknownSsid ? "internet" : ssid };
             }
         }
     }

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using System.Threading.Tasks;
 using Android;
 using Android.Widget;
 using DradaRa.Droid.Resources.Activities;
@@ -62,6 +63,7 @@ namespace DradaRa.Tests
             phone.Type("editText1", email);
             phone.Type("editText2", password);
             phone.Tap("button1");
+            Until(() => (Host.Activities.Count == 1 && !(Host.Top is LoginActivity)) || Saw("Toast: "));
             return phone;
         }
 
@@ -157,18 +159,26 @@ namespace DradaRa.Tests
         }
 
         [Fact]
-        public void UnreachableServerToastsCommunicationError()
+        public void UnreachableServerToastsCommunicationErrorAndSilentServerLeavesScreenFree()
         {
             string server = Address.server;
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
             Address.server = "http://127.0.0.1:" + FreePort();
             try
             {
                 SignIn(NewDir(), "anna@home.example", "secret");
                 Assert.True(Saw("Toast: Communication error."));
+                Address.server = "http://" + silent.LocalEndpoint;
+                var phone = Start(NewDir());
+                phone.Type("editText1", "anna@home.example");
+                phone.Type("editText2", "secret");
+                Assert.True(Task.Run(() => phone.Tap("button1")).Wait(5000));
             }
             finally
             {
                 Address.server = server;
+                silent.Stop();
             }
         }
 
@@ -202,13 +212,21 @@ namespace DradaRa.Tests
         }
 
         [Fact]
-        public void ServerNotificationShowsOnDevicesScreen()
+        public void ServerNotificationShowsOnDevicesScreenAndNoLongerAfterLogout()
         {
-            SignIn(NewDir(), "ben@home.example", "secret");
+            var phone = SignIn(NewDir(), "ben@home.example", "secret");
             var chipIds = DeviceManager.RegisterDevices(1);
             Assert.True(DeviceManager.FinalizeRegistration(new List<DeviceRegistrationResult> { new DeviceRegistrationResult { ChipId = chipIds[0], DeviceType = DeviceType.Relay } }));
             Until(() => Host.Top is DevicesActivity);
+            var devicesShown = DateTime.Now;
             Until(() => Saw("Notification 0: 1 new device(s) registered"));
+            phone.Tap("button5");
+            LoginManager.Login("ben@home.example", "secret");
+            chipIds = DeviceManager.RegisterDevices(2);
+            Assert.True(DeviceManager.FinalizeRegistration(chipIds.Select(id => new DeviceRegistrationResult { ChipId = id }).ToList()));
+            // The devices screen polls every 30 s: a poll after Log out would show the second notification.
+            Thread.Sleep(devicesShown.AddSeconds(50) - DateTime.Now);
+            Assert.False(Saw("Notification 0: 2 new device(s) registered"));
         }
 
         [Fact]
@@ -221,6 +239,15 @@ namespace DradaRa.Tests
             Assert.Empty(DeviceManager.RegisterDevices(1));
             Token.email = "anna@home.example";
             Assert.False(DeviceManager.FinalizeRegistration(new List<DeviceRegistrationResult> { new DeviceRegistrationResult { ChipId = "never-given-out" } }));
+        }
+
+        [Fact]
+        public void NextOffWifiReportsNoWifiAndLeavesScreenFree()
+        {
+            var phone = Scanned("Home", Hotspot);
+            Host.Wifi.Disconnect();
+            Assert.True(Task.Run(() => phone.Tap("button2")).Wait(5000));
+            Until(() => Saw("textView2: No wifi connection"));
         }
 
         static Phone StartRegistration(string email, params WaitingDevice[] waiting)

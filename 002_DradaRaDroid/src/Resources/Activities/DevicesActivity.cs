@@ -39,10 +39,11 @@ namespace DradaRa.Droid.Resources.Activities
         ConnectivityManager connectivityManager;
         WifiManager wifiManager;
         List<TALLEVIO.Models.UserNs.Notification> notifications;
+        bool destroyed;
 
         public void ShowNotification()
         {
-            while (true)
+            while (!destroyed)
             {
                 if (notifications != null && notifications.Any())
                 {
@@ -63,7 +64,7 @@ namespace DradaRa.Droid.Resources.Activities
 
         public void RefreshNotification()
         {
-            while (true)
+            while (!destroyed)
             {
                 notifications = SiteManagement.DeviceManager.GetNotifications();
                 Thread.Sleep(30000);
@@ -112,7 +113,11 @@ namespace DradaRa.Droid.Resources.Activities
             {
                 if (hcHotspotCount > 0)
                 {
-                    Start_Click();
+                    Thread thread = new Thread(() =>
+                    {
+                        Start_Click();
+                    });
+                    thread.Start();
                 }
                 if (hcHotspotCount == 0)
                 {
@@ -149,11 +154,19 @@ namespace DradaRa.Droid.Resources.Activities
 
         }
 
+        protected override void OnDestroy()
+        {
+            destroyed = true;
+            base.OnDestroy();
+        }
+
         private void Start_Click()
         {
             SetStatus("Starting..");
             registeredChipIds = new List<string>();
             chipAndDeviceType = new List<KeyValuePair<string, string>>();
+            registeredCount = 0;
+            notfoundWifiCount = 0;
             //OBTAIN SELECTED NETWORK SSID
             string selectedWifiName = (string)wifiSpinner.SelectedItem;
             string selectedWifiPass = wifiPass.Text;
@@ -174,7 +187,12 @@ namespace DradaRa.Droid.Resources.Activities
             }
             var originalWifis = connectivityManager.ActiveNetworkInfo.ExtraInfo;
             //GET CURENT NETWORK SETTINGS
-            StoreOriginalWifi();
+            if (!StoreOriginalWifi())
+            {
+                SetStatus("No wifi connection");
+                SetPercentage(100);
+                return;
+            }
             var newChipIds = SiteManagement.DeviceManager.RegisterDevices(hcHotspotCount);
             if (newChipIds.Count == 0)
             {
@@ -399,16 +417,18 @@ namespace DradaRa.Droid.Resources.Activities
                 }
             }
         }
-        private void StoreOriginalWifi()
+        private bool StoreOriginalWifi()
         {
             SetStatus("Enabling WIFI");
             wifiManager.SetWifiEnabled(true);
+            int wait = 0;
             while (Formatter.FormatIpAddress(wifiManager.DhcpInfo.IpAddress) == "0.0.0.0")
             {
+                if (wait++ == 10) return false;
                 Thread.Sleep(1000);
             }
             originalWifi_netId = wifiManager.ConnectionInfo.NetworkId;
-
+            return true;
         }
 
 

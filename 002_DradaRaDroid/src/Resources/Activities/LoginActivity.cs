@@ -32,7 +32,11 @@ namespace DradaRa.Droid.Resources.Activities
             FindViewById<Button>(Resource.Id.button1).Click += (o, af) =>
             {
 
-                LoginButton_Click();
+                Thread thread = new Thread(() =>
+                {
+                    LoginButton_Click();
+                });
+                thread.Start();
 
             };
             var email = FindViewById<EditText>(Resource.Id.editText1);
