@@ -209,7 +209,7 @@ namespace DradaRa.Droid.Resources.Activities
                 SetStatus("Searching TALLEVIO hotspot");
                 if (hcHotspotCount > 0)
                 {
-                    int o = 0;
+                    int hotspotIndex = 0;
 
                     foreach (var wif in WifiList.wifilist)
                     {
@@ -228,7 +228,7 @@ namespace DradaRa.Droid.Resources.Activities
                                 //register chip
                                 if (page.Contains("Registered: no"))
                                 {
-                                    string newChipId = newChipIds[o];
+                                    string newChipId = newChipIds[hotspotIndex];
                                     if (SetWifiAndChipId(selectedWifiName, selectedWifiPass, newChipId))
                                     {
                                         SetStatus("Device wifi/id settings saved");
@@ -244,7 +244,7 @@ namespace DradaRa.Droid.Resources.Activities
                                 else
                                 {
                                     //only network settings
-                                    string newChipId = newChipIds[o];
+                                    string newChipId = newChipIds[hotspotIndex];
                                     try
                                     {
                                         if (SetWifi(selectedWifiName, selectedWifiPass))
@@ -266,7 +266,7 @@ namespace DradaRa.Droid.Resources.Activities
                                 SetStatus("Device has not found your wifi");
                                 notfoundWifiCount++;
                             }
-                            o++;
+                            hotspotIndex++;
                         }
                     }
                 }
@@ -275,9 +275,9 @@ namespace DradaRa.Droid.Resources.Activities
                 //Delete created networksettings
                 DeleteHcHotspotWifiSettings();
                 Thread.Sleep(2000);
-                bool sikerult = false;
+                bool connected = false;
                 wifiManager.SetWifiEnabled(true);
-                while (!sikerult)
+                while (!connected)
                 {
                     //STARTS ORIGINAL WIFI NETWORK
                     wifiManager.SetWifiEnabled(true);
@@ -294,7 +294,7 @@ namespace DradaRa.Droid.Resources.Activities
                     {
                         if (wifiManager.ConnectionInfo.NetworkId == originalWifi_netId)
                         {
-                            sikerult = true;
+                            connected = true;
 
                         }
                     }
@@ -363,7 +363,7 @@ namespace DradaRa.Droid.Resources.Activities
         }
         private void CreateHcHotspotWifiSettings()
         {
-            bool nincs = false;
+            bool found = false;
             WifiConfiguration wifilink = null;
             foreach (var item in wifiManager.ConfiguredNetworks)
             {
@@ -371,13 +371,13 @@ namespace DradaRa.Droid.Resources.Activities
                 if (item.Ssid.Contains(hc_hotspot_ssid))
                 {
                     wifilink = item;
-                    nincs = true;
+                    found = true;
 
                     hc_hotspot_netId = wifilink.NetworkId;
                     break;
                 }
             }
-            if (!nincs)
+            if (!found)
             {
                 var pre_shared_key = "123456789";
 
@@ -438,9 +438,9 @@ namespace DradaRa.Droid.Resources.Activities
             SetStatus("Connecting to TALLEVIO device: ");
 
             var ssid = wifinfo.SSID;
-            bool sikerult = false;
+            bool connected = false;
             wifiManager.SetWifiEnabled(true);
-            while (!sikerult)
+            while (!connected)
             {
                 wifiManager.SetWifiEnabled(true);
                 if (wifiManager.ConnectionInfo.SSID.Contains(hc_hotspot_ssid))
@@ -523,14 +523,14 @@ namespace DradaRa.Droid.Resources.Activities
             }
             return devicewifis;
         }
-        int szazalek = 1;
+        int progress = 1;
         void SetStatus(string message)
         {
-            szazalek++;
+            progress++;
             RunOnUiThread(() =>
             {
                 info.Text = message;
-                progressBar.Progress = szazalek;
+                progressBar.Progress = progress;
             });
             Thread.Sleep(10);
         }
