@@ -15,6 +15,7 @@ namespace Android.Content
     {
         public const string WifiService = "wifi";
         public const string ConnectivityService = "connectivity";
+        public const string NotificationService = "notification";
         internal readonly int run = Host.Run;
 
         public Context ApplicationContext => Host.App;

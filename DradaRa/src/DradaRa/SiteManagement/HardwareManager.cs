@@ -42,8 +42,7 @@ namespace DradaRa.SiteManagement
         {
             HttpClient client = new HttpClient();
             client.Timeout = TimeSpan.FromMilliseconds(2000);
-            string result = client.GetAsync(Address.device).Result.Content.ReadAsStringAsync().Result;
-            return result;
+            return client.GetAsync(Address.device).Result.Content.ReadAsStringAsync().Result;
 
         }
     }

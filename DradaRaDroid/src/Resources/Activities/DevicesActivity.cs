@@ -53,7 +53,7 @@ namespace DradaRa.Droid.Resources.Activities
                             .SetContentTitle(nf.Message)
                             .SetContentText(nf.Time)
                             .SetSmallIcon(Resource.Drawable.white_256).Build();
-                        ((NotificationManager)GetSystemService("notification")).Notify(0, notification);
+                        ((NotificationManager)GetSystemService(Context.NotificationService)).Notify(0, notification);
                         Thread.Sleep(5000);
                     }
                 }
@@ -317,19 +317,19 @@ namespace DradaRa.Droid.Resources.Activities
             int endDevicetype = page.IndexOf("\"", startDevicetype + 10);
             startDevicetype += 11;
             var devicetypestr = page.Substring(startDevicetype, endDevicetype - startDevicetype);
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Power.ToString().ToUpper())
+            if (devicetypestr.ToUpper() == DeviceType.Power.ToString().ToUpper())
                 return DeviceType.Power;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Sensor.ToString().ToUpper())
+            if (devicetypestr.ToUpper() == DeviceType.Sensor.ToString().ToUpper())
                 return DeviceType.Sensor;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.IR.ToString().ToUpper())
+            if (devicetypestr.ToUpper() == DeviceType.IR.ToString().ToUpper())
                 return DeviceType.IR;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.RFControl.ToString().ToUpper())
+            if (devicetypestr.ToUpper() == DeviceType.RFControl.ToString().ToUpper())
                 return DeviceType.RFControl;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Meteo.ToString().ToUpper())
+            if (devicetypestr.ToUpper() == DeviceType.Meteo.ToString().ToUpper())
                 return DeviceType.Meteo;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Relay.ToString().ToUpper())
+            if (devicetypestr.ToUpper() == DeviceType.Relay.ToString().ToUpper())
                 return DeviceType.Relay;
-            if (devicetypestr.ToUpper() == TALLEVIO.Database.Models.DeviceNs.DeviceType.Message.ToString().ToUpper())
+            if (devicetypestr.ToUpper() == DeviceType.Message.ToString().ToUpper())
                 return DeviceType.Message;
             return DeviceType.Unknown;
         }
@@ -381,7 +381,7 @@ namespace DradaRa.Droid.Resources.Activities
             {
                 var pre_shared_key = "123456789";
 
-                SetStatus("Selected:" + (string)wifiSpinner.SelectedItem);
+                SetStatus("Selected:" + wifiSpinner.SelectedItem);
 
 
 
@@ -434,10 +434,8 @@ namespace DradaRa.Droid.Resources.Activities
 
         private void ConnectToHotSpot()
         {
-            WifiInfo wifinfo = wifiManager.ConnectionInfo;
             SetStatus("Connecting to TALLEVIO device: ");
 
-            var ssid = wifinfo.SSID;
             bool connected = false;
             wifiManager.SetWifiEnabled(true);
             while (!connected)
